@@ -37,6 +37,10 @@ namespace UnityEngine
 
         public override int GetHashCode() => base.GetHashCode();
 
+        // The scene's components of a type, in the order their objects were made.
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object =>
+            GameObject.all.Where(o => o.inScene && (includeInactive || o.activeInHierarchy)).SelectMany(o => o.components).OfType<T>().ToArray();
+
         // Takes effect at the end of the frame.
         public static void Destroy(Object obj)
         {
@@ -169,7 +173,8 @@ namespace UnityEngine
         {
         }
 
-        // A RectTransform among the types replaces the Transform, as in Unity.
+        // A RectTransform among the types replaces the Transform, as in Unity; a type that an
+        // earlier one required is not added twice.
         public GameObject(string name, params Type[] components)
         {
             objectName = name;
@@ -177,7 +182,10 @@ namespace UnityEngine
             transform = (Transform)AddRaw(transformType);
             foreach (Type type in components.Where(type => !typeof(Transform).IsAssignableFrom(type)))
             {
-                AddComponent(type);
+                if (!this.components.Any(type.IsInstanceOfType))
+                {
+                    AddComponent(type);
+                }
             }
             all.Add(this);
         }
@@ -219,12 +227,14 @@ namespace UnityEngine
             return default;
         }
 
+        public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
+
         public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
             if (activeInHierarchy)
             {
-                found.AddRange(components.Where(c => !c.destroyed).OfType<T>());
+                found.AddRange(GetComponents<T>());
                 foreach (Transform child in transform.children)
                 {
                     found.AddRange(child.gameObject.GetComponentsInChildren<T>());
