@@ -12,6 +12,7 @@ public class CustomizeCharacter : MonoBehaviour
 
     public void SelectName()
     {
+        playerSetup.name = nameInput.text;
     }
 
 }

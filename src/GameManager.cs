@@ -430,6 +430,10 @@ public class GameManager : NetworkBehaviour
             playerToEject = null;
         }
 
+        // Counted: the next meeting starts with no votes.
+        votedForPlayerGameManager.Clear();
+        playersThatSkippedGameManager.Clear();
+
         if (playerToEject != null)
         {
             playerToEject.GetComponent<PlayerManager>().OnPlayerKilled(playerToEject);

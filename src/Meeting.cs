@@ -68,6 +68,7 @@ public class Meeting : MonoBehaviour
 
         // Clears any vote left over from an earlier meeting; this runs after the panels are
         // filled.
+        votedForPlayer = null;
         foreach (Toggle toggle in voteOutToggles)
         {
             toggle.isOn = false;

@@ -258,7 +258,7 @@ public class PlayerManager : NetworkBehaviour
     [ClientRpc]
     private void RpcIncreaseProgress()
     {
-        progressBar.finishedTasks += (float)(1) / GameManager.GetAllPlayers().Length;
+        progressBar.finishedTasks += 1;
     }
 
     #endregion

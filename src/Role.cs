@@ -310,7 +310,7 @@ public class Role : NetworkBehaviour
             return;
         }
 
-        Text status = impostorWinUI.transform.Find("Status").GetComponent<Text>();
+        Text status = crewmateWinUI.transform.Find("Status").GetComponent<Text>();
 
         Text activeCrews = crewmateWinUI.transform.Find("Crewmates").GetComponent<Text>();
 

@@ -64,6 +64,6 @@ public class Valve : MonoBehaviour, ITasksInterface
 
     public void EndTask()
     {
-
+        Active = false;
     }
 }
