@@ -143,7 +143,7 @@ public static class Program
     }
 
     // 2 units in front of the object, facing it, camera level, as a user walks up to it; what the
-    // player carries comes along before the camera.
+    // player carries comes along before the camera. One frame runs, in which the player looks.
     static void GoTo(GameObject target)
     {
         GameObject player = LocalPlayer();
@@ -161,6 +161,7 @@ public static class Program
         {
             held.transform.position = camera.position + camera.rotation * heldOffset;
         }
+        EngineLoop.Step();
     }
 
     static void TypeInto(GameObject field, string text)

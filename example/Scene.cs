@@ -273,6 +273,9 @@ public static class Scene
             typeof(ShowGame), typeof(Hightlight), typeof(CharacterController), typeof(Animator));
         player.tag = "Player";
         player.GetComponent<CharacterController>().radius = 1;
+        // The hitbox that the kill ray and the report check find: remote copies turn their
+        // CharacterController off.
+        Solid<CapsuleCollider>(player, 1);
         GameObject camera = Make("Camera", player, 0, 0.5f, 0, typeof(Camera), typeof(MouseLook), typeof(AudioListener), typeof(Carry));
         Make("Minimap", player, 0, 0, 0, typeof(SpriteRenderer));
         Make("Astronaut_Mesh", player, 0, 0, 0, typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>().materials = new[] { new Material("Suit"), new Material("Visor") };
