@@ -241,6 +241,6 @@ public static class Program
         {
             return "[" + string.Join(", ", list.Cast<object>().Select(Format)) + "]";
         }
-        return value == null ? "null" : value.ToString();
+        return value == null ? "null" : value.ToString().Replace("\n", "\\n");
     }
 }

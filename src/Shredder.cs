@@ -57,9 +57,9 @@ public class Shredder : MonoBehaviour, ITasksInterface
             animator.SetFloat("Blend", Mathf.Clamp(animator.GetFloat("Blend") - 0.05f, 0f, 1f));
         }
 
-        // This check runs every frame, so FinishTask repeats once the count is reached; with
-        // booksToSchredder at 0 it fires on the first frame.
-        if(shredderedBooks >= booksToSchredder)
+        // Once the count is reached the task finishes, once; with booksToSchredder at 0 it fires
+        // on the first frame.
+        if(shredderedBooks >= booksToSchredder & Finished == false)
         {
             FinishTask();
         }
@@ -70,6 +70,7 @@ public class Shredder : MonoBehaviour, ITasksInterface
         EndTask();
         Finished = true;
         Debug.Log("Task Finished");
+        player.EndTask(true, "ShredderBooks");
     }
 
     public void EndTask()
