@@ -3,6 +3,7 @@ using Mirror;
 using UnityEngine;
 using Xunit;
 
+[Collection("Scene")]
 public class NetworkCodeTests
 {
     static T RoundTrip<T>(T value)
