@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -30,12 +31,18 @@ public class JobTests
     [Fact]
     public void SavedNameIsTheLocalPlayersAndSelectedNameToo()
     {
-        string[] s = Start.Run(1, "show", "type NameField Ann", "click SaveName", "find Connect", "wait 10", "find Connect", "join 2", "frames 2", "key backspace", "show");
+        string config = Directory.CreateTempSubdirectory().FullName;
+        string[] s = Start.Run(config, 1, "show", "type NameField Ann", "click SaveName", "find Connect", "wait 10", "find Connect", "join 2", "frames 2", "key backspace", "show");
         Assert.Contains("text Menu/NameField: Player", s[1]);
         Assert.Contains("interactable = False", s[4]);
         Assert.Contains("interactable = True", s[6]);
         Assert.Contains("player Ann: tag Player", s[10]);
         Assert.Contains("player Player 2: tag Player", s[10]);
+
+        s = Start.Run(config, 1, "show", "join 2", "frames 2", "key backspace", "show");
+        Directory.Delete(config, true);
+        Assert.Contains("text Menu/NameField: Ann", s[1]);
+        Assert.Contains("player Ann: tag Player", s[5]);
 
         s = Start.Run(1, "join 2", "frames 2", "type NameField Zed", "click SelectName", "key backspace", "show");
         Assert.Contains("player Zed: tag Player", s[6]);

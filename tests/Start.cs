@@ -10,14 +10,30 @@ using System.Linq;
 /// </summary>
 public static class Start
 {
-    // What each command printed, by the command's number; 0 is what loading printed.
+    // What each command printed, by the command's number; 0 is what loading printed. Each run has a
+    // user config folder of its own, so that it sees no name another run saved.
     public static string[] Run(int seed, params string[] commands)
+    {
+        string config = Directory.CreateTempSubdirectory().FullName;
+        try
+        {
+            return Run(config, seed, commands);
+        }
+        finally
+        {
+            Directory.Delete(config, true);
+        }
+    }
+
+    // A run over the given user config folder (XDG_CONFIG_HOME), where the game keeps its PlayerPrefs.
+    public static string[] Run(string config, int seed, params string[] commands)
     {
         string folder = AppContext.BaseDirectory.Replace(Path.Combine("tests", "bin"), Path.Combine("example", "bin"));
         var info = new ProcessStartInfo("dotnet", $"\"{Path.Combine(folder, "Example.dll")}\" --seed {seed}")
         {
             RedirectStandardInput = true,
-            RedirectStandardOutput = true
+            RedirectStandardOutput = true,
+            Environment = { ["XDG_CONFIG_HOME"] = config }
         };
         using Process process = Process.Start(info);
         process.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
