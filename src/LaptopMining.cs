@@ -94,6 +94,7 @@ public class LaptopMining : MonoBehaviour, ITasksInterface
         EndTask();
         // The name must match a task key registered in the player's task list.
         player.EndTask(true, "MineBitcoins");
+        Finished = true;
     }
 
     public void EndTask()

@@ -164,5 +164,6 @@ public class Mail : MonoBehaviour, ITasksInterface
         EndTask();
         // Must run after EndTask so the player camera is back before progress is counted.
         player.EndTask(true, "ReadMails");
+        Finished = true;
     }
 }

@@ -161,20 +161,24 @@ public class JobTests
     [Fact]
     public void MailShowsTheChosenMailAndFinishes()
     {
-        string[] s = Start.Game(1, 4, "goto Mail", "key e", "click Mail3", "show", "key escape", "show", "key e", "click MailFinish", "find Panel/Text(Clone)");
+        string[] s = Start.Game(1, 4, "goto Mail", "key e", "click Mail3", "show", "key escape", "show", "key e", "click MailFinish", "find Panel/Text(Clone)", "key e", "show");
         Assert.Contains("text Mail/Canvas/Mail3Body/Title", s[8]);
         Assert.DoesNotContain("Mail1Body", s[8]);
         Assert.DoesNotContain("Inbox", s[10]);
         Assert.Contains("color = RGBA(0.00, 1.00, 0.00, 1.00)", s[13]);
+        Assert.DoesNotContain("Exception", s[14]);
+        Assert.DoesNotContain("Inbox", s[15]);
+        Assert.Contains("progress fill 0.25", s[15]);
     }
 
     [Fact]
     public void LaptopShowsLettersAndWholeLinesAndFinishesAtLetter490()
     {
-        string[] s = Start.Game(3, 4, "goto LaptopMining", "key e", "key a 23", "find Console", "key escape", "key e", "key a 302", "find LaptopMining", "key a", "find Panel/Text(Clone)");
+        string[] s = Start.Game(3, 4, "goto LaptopMining", "key e", "key a 23", "find Console", "key escape", "key e", "key a 302", "find LaptopMining", "key a", "find Panel/Text(Clone)", "key e", "key a 400", "show");
         Assert.Contains("text = > miner v2.1 starting\\nINF loading wallet 0x7f3a...c21e,", s[8]);
         Assert.Contains("Active = True", s[12]);
         Assert.Contains("color = RGBA(0.00, 1.00, 0.00, 1.00)", s[14]);
+        Assert.Contains("progress fill 0.25", s[17]);
     }
 
     [Fact]
