@@ -287,9 +287,9 @@ public static class Scene
         player.GetComponent<Report>().Set("centerOfPlayer", player.transform).Set("deadLayer", (LayerMask)(1 << 9));
         player.GetComponent<TaskPlayer>().Set("camera", camera).Set("playerController", controller).Set("mouseLook", camera.GetComponent<MouseLook>())
             .Set("textPrefab", textPrefab).Set("partiallyFinishedColor", new Color(1, 1, 0)).Set("finishedColor", new Color(0, 1, 0));
-        // What reads input or looks through the camera is turned off on remote copies.
+        // What serves the local player only, reads input or looks through the camera is turned off on remote copies.
         player.GetComponent<PlayerSetup>().Set("componentsToDisable", new Behaviour[] { controller, player.GetComponent<TaskPlayer>(),
-            camera.GetComponent<MouseLook>(), camera.GetComponent<Carry>(), camera.GetComponent<Camera>(), camera.GetComponent<AudioListener>() });
+            player.GetComponent<ShowGame>(), camera.GetComponent<MouseLook>(), camera.GetComponent<Carry>(), camera.GetComponent<Camera>(), camera.GetComponent<AudioListener>() });
         EngineLoop.MakePrefab(player);
         NetworkManager.playerPrefab = player;
     }

@@ -19,13 +19,14 @@ public class JobTests
     [Fact]
     public void JoinRegistersPlayersInJoinOrder()
     {
-        string[] s = Start.Run(1, "join 4", "frames 2", "show", "find \"Player 1\"", "find ServerManager", "find \"Player 4/Astronaut_Mesh\"");
+        string[] s = Start.Run(1, "join 4", "frames 2", "show", "find \"Player 1\"", "find ServerManager", "find \"Player 4/Astronaut_Mesh\"", "key backspace", "wait 4");
         Assert.Contains("Player 4 successfully registered!", s[1]);
         Assert.Contains("gui: Player 1 - Player 1 | Player 2 - Player 2 | Player 3 - Player 3 | Player 4 - Player 4", s[3]);
         Assert.Contains("player Player 1: tag Player, layer 0, at (0.00, 1.00, 0.00), local", s[3]);
         Assert.Contains("MasterPlayer = True", s[4]);
         Assert.Contains("PlayersNamesServer = [Player 1, Player 2, Player 3, Player 4]", s[5]);
         Assert.Contains("materials = [Yellow, Visor]", s[6]);
+        Assert.DoesNotContain("Exception", string.Concat(s));
     }
 
     [Fact]
