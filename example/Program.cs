@@ -88,6 +88,11 @@ public static class Program
                     voter.CmdVoteForPlayer(Find(w[3], true));
                 }
                 break;
+            case "leave":
+                GameObject leaving = Find(w[1], true);
+                NetworkIdentity.spawned.Remove(leaving.GetComponent<NetworkIdentity>().netId);
+                UnityEngine.Object.Destroy(leaving);
+                break;
             case "show":
                 Show();
                 break;

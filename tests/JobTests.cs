@@ -50,6 +50,15 @@ public class JobTests
     }
 
     [Fact]
+    public void PlayerWhoLeavesIsDroppedFromTheListAndTheGame()
+    {
+        string[] s = Start.Run(7, "join 3", "frames 2", "leave \"Player 2\"", "frames 2", "show", "find \"Player 2\"", "key backspace", "wait 4", "find Progress");
+        Assert.Contains("gui: Player 1 - Player 1 | Player 3 - Player 3\n", s[5]);
+        Assert.Contains("? no object Player 2", s[6]);
+        Assert.Contains("players = 2", s[9]);
+    }
+
+    [Fact]
     public void StartGameSpawnsOpensDoorsAndGivesOneTask()
     {
         string[] s = Start.Run(1, "join 4", "frames 2", "key backspace", "frames 1", "show", "find Door1", "find Progress", "find Mail", "key backspace");
