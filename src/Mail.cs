@@ -143,10 +143,9 @@ public class Mail : MonoBehaviour, ITasksInterface
         {
             nameFields[i].enabled = false;
             shortMessageFields[i].enabled = false;
+            titleFields[i].enabled = false;
+            messageFields[i].enabled = false;
         }
-
-        titleFields[0].enabled = false;
-        messageFields[0].enabled = false;
 
         player.camera.SetActive(true);
         camera.SetActive(false);

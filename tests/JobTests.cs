@@ -175,6 +175,7 @@ public class JobTests
         Assert.Contains("text Mail/Canvas/Mail3Body/Title", s[8]);
         Assert.DoesNotContain("Mail1Body", s[8]);
         Assert.DoesNotContain("Inbox", s[10]);
+        Assert.DoesNotContain("Body", s[10]);
         Assert.Contains("color = RGBA(0.00, 1.00, 0.00, 1.00)", s[13]);
         Assert.DoesNotContain("Exception", s[14]);
         Assert.DoesNotContain("Inbox", s[15]);
