@@ -236,7 +236,7 @@ public class JobTests
     {
         string[] s = Start.Run(1, "find Book1", "find Book1/Title", "find Book1/SubTitle");
         Assert.Matches(@"MeshRenderer: materials = \[(RedCover|BlueCover|LeatherCover)\]", s[1]);
-        float[] scale = System.Text.RegularExpressions.Regex.Match(s[1], @"localScale = \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)").Groups.Values.Skip(1).Select(g => float.Parse(g.Value)).ToArray();
+        float[] scale = Printed.At(s[1], "localScale =");
         Assert.True(scale[0] >= 0.5f && scale[0] <= 0.7f && scale[1] >= -0.7f && scale[1] <= -0.5f && scale[2] >= 0.1f && scale[2] <= 0.3f);
         Assert.Matches("text = (Ship Manual|Star Charts|Reactor Basics|Cooking in Orbit),", s[2]);
         Assert.Matches("text = (Volume I|Second Edition|For Crewmates|Abridged),", s[3]);

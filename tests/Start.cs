@@ -62,7 +62,8 @@ public static class Start
 
 public static class Printed
 {
-    // The first position printed as "at (x, y, z)".
-    public static float[] At(string text) => System.Text.RegularExpressions.Regex.Match(text, @"at \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)")
+    // The first triple printed after the label, as "at (x, y, z)" or "localScale = (x, y, z)".
+    public static float[] At(string text, string label = "at") => System.Text.RegularExpressions.Regex.Match(text,
+        System.Text.RegularExpressions.Regex.Escape(label) + @" \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)")
         .Groups.Cast<System.Text.RegularExpressions.Group>().Skip(1).Select(g => float.Parse(g.Value)).ToArray();
 }
