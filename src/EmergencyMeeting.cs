@@ -24,10 +24,10 @@ public class EmergencyMeeting : MonoBehaviour
     public void CallEmergencyMeeting() //Called on animation
     {
         // The child named "Camera" is looked up on every call, and the ray runs from it along its
-        // forward axis for at most emergencyDistance units.
+        // forward axis for at most emergencyDistance units; a miss leaves hit.transform null.
         Transform camera = transform.Find("Camera").transform;
         Physics.Raycast(camera.position, camera.forward, out RaycastHit hit, emergencyDistance);
-        if (hit.transform.gameObject != null && hit.transform.gameObject.CompareTag(emergencyButtonTag))
+        if (hit.transform != null && hit.transform.gameObject.CompareTag(emergencyButtonTag))
         {
             // Keeps the button that was hit.
             sel = hit.transform.gameObject;

@@ -171,9 +171,9 @@ public class Role : NetworkBehaviour
 
     public void Kill()
     {
-        // A kill needs the cooldown to be over, the target within killDistance and the target
+        // A kill needs the cooldown to be over, a target looked at, within killDistance and
         // tagged as a player.
-        if(canKill == false || Vector3.Distance(selectedObject.transform.position, transform.position) > this.killDistance || selectedObject.CompareTag(playerTag) == false)
+        if(canKill == false || selectedObject == null || Vector3.Distance(selectedObject.transform.position, transform.position) > this.killDistance || selectedObject.CompareTag(playerTag) == false)
         {
             return;
         }

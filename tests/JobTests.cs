@@ -128,12 +128,13 @@ public class JobTests
     [Fact]
     public void KillLeavesABodyAndTheImpostorWinsAtParity()
     {
-        string[] s = Start.Game(4, 2, "goto \"Player 2\"", "key q", "find DeadBody(Clone)", "show");
-        Assert.Contains("DeadBody(Clone): active True (in hierarchy True), at (-1.00, 0.10, 0.00)", s[7]);
-        Assert.Contains("materials = [Blue]", s[7]);
-        Assert.Contains("player Player 2: tag Dead, layer 9", s[8]);
-        Assert.Contains("text UI/ImpostorsWin/Status: Success", s[8]);
-        Assert.Contains("text UI/ImpostorsWin/Impostors: All Impostors:\\n, player", s[8]);
+        string[] s = Start.Game(4, 2, "key q", "goto \"Player 2\"", "key q", "find DeadBody(Clone)", "show");
+        Assert.DoesNotContain("Exception", s[5]);
+        Assert.Contains("DeadBody(Clone): active True (in hierarchy True), at (-1.00, 0.10, 0.00)", s[8]);
+        Assert.Contains("materials = [Blue]", s[8]);
+        Assert.Contains("player Player 2: tag Dead, layer 9", s[9]);
+        Assert.Contains("text UI/ImpostorsWin/Status: Success", s[9]);
+        Assert.Contains("text UI/ImpostorsWin/Impostors: All Impostors:\\n, player", s[9]);
     }
 
     [Fact]
@@ -148,9 +149,10 @@ public class JobTests
     [Fact]
     public void EmergencyButtonStartsAMeeting()
     {
-        string[] s = Start.Game(1, 4, "goto EmergencyButton", "key e", "show");
-        Assert.Contains("text UI/Meeting/Canvas/PlayerPanel4/Name: Player 4", s[7]);
-        Assert.Contains("timeScale 0", s[7]);
+        string[] s = Start.Game(1, 4, "key e", "goto EmergencyButton", "key e", "show");
+        Assert.DoesNotContain("Exception", s[5]);
+        Assert.Contains("text UI/Meeting/Canvas/PlayerPanel4/Name: Player 4", s[8]);
+        Assert.Contains("timeScale 0", s[8]);
     }
 
     [Fact]
