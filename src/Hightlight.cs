@@ -42,6 +42,11 @@ public class Hightlight : NetworkBehaviour
 
         if (selectedObject.GetComponent<Outline>() != null)
         {
+            // The last outline is reset before another takes its place.
+            if (outline != null)
+            {
+                outline.OutlineWidth = 0f;
+            }
             outline = selectedObject.GetComponent<Outline>();
         }
 

@@ -227,10 +227,12 @@ public class JobTests
     [Fact]
     public void LookedAtObjectIsOutlined()
     {
-        string[] s = Start.Game(8, 4, "goto Valve", "find Valve", "goto \"Player 2\"", "find Valve", "goto EmergencyButton", "find EmergencyButton");
+        string[] s = Start.Game(8, 4, "goto Valve", "find Valve", "goto \"Player 2\"", "find Valve", "goto EmergencyButton", "find EmergencyButton",
+            "goto Valve", "find EmergencyButton");
         Assert.Contains("OutlineWidth = 5", s[6]);
         Assert.Contains("OutlineWidth = 0", s[8]);
         Assert.Contains("OutlineWidth = 5", s[10]);
+        Assert.Contains("OutlineWidth = 0", s[12]);
     }
 
     [Fact]
