@@ -23,14 +23,14 @@ public class Carry : MonoBehaviour
             hitObject = null;
         }
 
-        if(hitObject == null)
+        if(hitObject == null && grabbedObject == null)
         {
-            // With nothing in range it returns before release or movement, so a held object is
-            // neither moved nor let go that frame.
+            // With nothing in range and nothing held there is nothing to grab or move; a held
+            // object still follows and can be let go.
             return;
         }
 
-        if(Input.GetKeyDown("q") & hitObject != null & hitObject.CompareTag(protableTag) & grabbedObject == null)
+        if(Input.GetKeyDown("q") && hitObject != null && hitObject.CompareTag(protableTag) && grabbedObject == null)
         {
             grabbedObject = hitObject;
         }

@@ -216,12 +216,15 @@ public class JobTests
     [Fact]
     public void CarriedBookFollowsTheCameraUntilDropped()
     {
-        string[] s = Start.Run(1, "join 1", "frames 2", "goto Book1", "axis \"Mouse Y\" -2 20", "key q", "frames 60", "find Book1", "key q", "frames 60", "find Book1");
+        string[] s = Start.Run(1, "join 1", "frames 2", "goto Book1", "axis \"Mouse Y\" -2 20", "key q", "frames 60", "find Book1",
+            "axis \"Mouse X\" 2 30", "frames 60", "find Book1", "key q", "frames 60", "find Book1");
         // Looking 33 degrees down from (-8, 1.5, 7): 1.8 units before the camera.
         float[] held = Printed.At(s[7]);
         Assert.InRange(held[1], 0.45f, 0.55f);
         Assert.InRange(held[2], 5.45f, 5.55f);
-        Assert.Equal(0.2f, Printed.At(s[10])[1], 2);
+        // Turning away faster than it follows, it is still held.
+        Assert.InRange(Printed.At(s[10])[1], 0.45f, 0.55f);
+        Assert.Equal(0.2f, Printed.At(s[13])[1], 2);
     }
 
     [Fact]
