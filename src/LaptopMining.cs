@@ -36,8 +36,8 @@ public class LaptopMining : MonoBehaviour, ITasksInterface
     {
         if (Active & Input.anyKeyDown)
         {
-            // The text must contain at least 490 characters, or indexing runs past the end before
-            // the task finishes.
+            // The text must go on past letter 490 to a plain letter, or indexing runs past the end
+            // before the task finishes.
             char c = text[currentLetter];
 
             // Two spaces in the text mark a line break; both are skipped.
@@ -81,8 +81,9 @@ public class LaptopMining : MonoBehaviour, ITasksInterface
 
             currentLetter++;
 
-            // An exact match: a line that jumps past 490 means the task never finishes.
-            if(currentLetter == 490)
+            // A whole line or a line break that jumps past 490 finishes the task at the next
+            // plain letter.
+            if(currentLetter >= 490)
             {
                 FinishTask();
             }

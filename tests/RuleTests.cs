@@ -97,6 +97,27 @@ public class ScriptRuleTests
     }
 
     [Fact]
+    public void LaptopFinishesWhenAWholeLineJumpsPastLetter490()
+    {
+        GameObject player = new GameObject("Player");
+        player.SetActive(false);
+        TaskPlayer taskPlayer = player.AddComponent<TaskPlayer>();
+        taskPlayer.camera = new GameObject("Camera", typeof(AudioListener));
+        // The INF line takes letters 486 to 503 in one key press, the line break the next, and the
+        // letter after it finishes the task.
+        LaptopMining laptop = new GameObject("LaptopMining").AddComponent<LaptopMining>().Set("text", new string('a', 486) + "INF share accepted  done")
+            .Set("hackerConosole", new GameObject("Console").AddComponent<TMPro.TMP_Text>()).Set("camera", new GameObject("TaskCamera", typeof(AudioListener)));
+        laptop.StartTask(taskPlayer);
+        for (int i = 0; i < 489; i++)
+        {
+            Input.Press("a");
+            EngineLoop.Step();
+        }
+        Assert.True(laptop.Finished);
+        laptop.gameObject.SetActive(false);
+    }
+
+    [Fact]
     public void ProgressFillIsFinishedOverTasksTimesPlayersWithZeroTotalsRaisedToOne()
     {
         var fill = new GameObject("Fill", typeof(RectTransform));
