@@ -136,6 +136,7 @@ public class TaskPlayer : MonoBehaviour
         if (taskObject != null)
         {
             taskObject.GetComponent<ITasksInterface>().EndTask();
+            taskObject = null;
         }
         else if (shredder != null)
         {

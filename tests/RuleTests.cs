@@ -74,14 +74,17 @@ public class ScriptRuleTests
         GameManager gameManager = new GameObject("GameManager", typeof(NetworkIdentity)).AddComponent<GameManager>();
         ProgressBar bar = new GameObject("Progress").AddComponent<ProgressBar>();
         Shredder shredder = new GameObject("Shredder").AddComponent<Shredder>();
+        Valve valve = new GameObject("Valve").AddComponent<Valve>();
         Text line = new GameObject("Line").AddComponent<Text>();
         GameObject player = new GameObject("Player", typeof(NetworkIdentity), typeof(PlayerManager));
         player.GetComponent<PlayerManager>().Set("progressBar", bar);
-        TaskPlayer taskPlayer = player.AddComponent<TaskPlayer>().Set("GameManager", gameManager).Set("shredder", shredder.gameObject)
+        TaskPlayer taskPlayer = player.AddComponent<TaskPlayer>().Set("GameManager", gameManager).Set("shredder", shredder.gameObject).Set("taskObject", valve.gameObject)
             .Set("taskTexts", new Dictionary<string, Text> { ["ShredderBooks"] = line })
             .Set("partiallyFinishedColor", new Color(1, 1, 0)).Set("finishedColor", new Color(0, 1, 0));
         shredder.Active = true;
 
+        // A task left before: the shredder's end reaches the shredder.
+        taskPlayer.EndTask(false, null);
         taskPlayer.EndTask(true, "ShredderBooks");
         Assert.False(shredder.Active);
         Assert.Equal((true, false, new Color(1, 1, 0), 0f), (task.PartiallyFinished, task.CompletelyFinished, line.color, bar.finishedTasks));
@@ -90,7 +93,7 @@ public class ScriptRuleTests
         taskPlayer.EndTask(false, "ShredderBooks");
         Assert.Equal(1f, bar.finishedTasks);
 
-        foreach (GameObject o in new[] { gameManager.gameObject, bar.gameObject, shredder.gameObject, line.gameObject, player })
+        foreach (GameObject o in new[] { gameManager.gameObject, bar.gameObject, shredder.gameObject, valve.gameObject, line.gameObject, player })
         {
             o.SetActive(false);
         }
