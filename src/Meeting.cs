@@ -28,6 +28,7 @@ public class Meeting : MonoBehaviour
     private Button skipVoting;
     private GameObject votedForPlayer;
     private bool skipped;
+    private bool votingOpen;
 
     /// <summary>
     /// The meeting UI starts hidden, with voting off until EnableVoting is called.
@@ -76,7 +77,8 @@ public class Meeting : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles between chat and voting; while chat is open every vote control is non-interactable.
+    /// Toggles between chat and voting; while chat is open every vote control is non-interactable,
+    /// and closing it opens voting again only if it was open and this player has not voted.
     /// </summary>
     public void OpenChat()
     {
@@ -96,11 +98,10 @@ public class Meeting : MonoBehaviour
             chat.SetActive(false);
             chatIsActive = false;
 
-            foreach (Toggle toggle in voteOutToggles)
+            if (votingOpen)
             {
-                toggle.interactable = true;
+                EnableVoting();
             }
-            skipVoting.interactable = true;
         }
     }
 
@@ -161,6 +162,7 @@ public class Meeting : MonoBehaviour
             toggle.interactable = false;
         }
         skipVoting.interactable = false;
+        votingOpen = false;
     }
 
     /// <summary>
@@ -177,5 +179,6 @@ public class Meeting : MonoBehaviour
             }
         }
         skipVoting.interactable = true;
+        votingOpen = true;
     }
 }

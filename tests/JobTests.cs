@@ -159,15 +159,16 @@ public class JobTests
     public void MeetingChatsVotesAndEjectsTheImpostor()
     {
         string[] s = Start.Game(1, 2, "goto EmergencyButton", "key e", "show", "click Vote2", "click ChatButton", "type ChatInput hi", "key return",
-            "show", "click ChatButton", "wait 10", "click Vote2", "wait 5", "show");
+            "show", "click ChatButton", "wait 10", "click Vote2", "click ChatButton", "click ChatButton", "click Skip", "wait 5", "show");
         Assert.Contains("text UI/Meeting/Canvas/PlayerPanel1/Name: player", s[7]);
         Assert.Contains("(Vote2 is not interactable)", s[8]);
         Assert.Contains("Content/Text(Clone): player: hi", s[12]);
         Assert.Equal("", s[15].Trim());
-        Assert.Contains("player Player 2: tag Dead, layer 9", s[17]);
-        Assert.Contains("player player: tag Player, layer 0, at (-3.00, 1.00, 0.00), local", s[17]);
-        Assert.Contains("text UI/CrewmatesWin/Status: Success", s[17]);
-        Assert.Contains("text UI/CrewmatesWin/Crewmates: All Crewmates:\\n, player", s[17]);
+        Assert.Contains("(Skip is not interactable)", s[18]);
+        Assert.Contains("player Player 2: tag Dead, layer 9", s[20]);
+        Assert.Contains("player player: tag Player, layer 0, at (-3.00, 1.00, 0.00), local", s[20]);
+        Assert.Contains("text UI/CrewmatesWin/Status: Success", s[20]);
+        Assert.Contains("text UI/CrewmatesWin/Crewmates: All Crewmates:\\n, player", s[20]);
     }
 
     [Fact]
