@@ -107,6 +107,8 @@ public class PlayerManager : NetworkBehaviour
         killedPlayer.tag = deadTag;
         killedPlayer.GetComponent<InputManager>().isDead = true;
         GameManager.crewmates.Remove(killedPlayer);
+        // An ejected impostor leaves its team before the count.
+        GameManager.impostors.Remove(killedPlayer);
 
         if(GameManager.crewmates.Count <= GameManager.impostors.Count)
         {
@@ -122,7 +124,7 @@ public class PlayerManager : NetworkBehaviour
     [ClientRpc]
     private void RpcEndGameImpostors()
     {
-        GetComponent<Role>().WinImpostors(GameManager.impostors.ToArray());
+        GameManager.ActivePlayer.GetComponent<Role>().WinImpostors(GameManager.impostors.ToArray());
     }
     #endregion
 
@@ -137,11 +139,11 @@ public class PlayerManager : NetworkBehaviour
     [ClientRpc]
     public void RpcPauseForMeeting()
     {
-        InputManager.pausedForChat = true;
+        GameManager.ActivePlayer.GetComponent<InputManager>().pausedForChat = true;
         Cursor.lockState = CursorLockMode.Confined;
         Cursor.visible = true;
 
-        GetComponent<ShowGame>().CloseMap();
+        GameManager.ActivePlayer.GetComponent<ShowGame>().CloseMap();
     }
 
     [Command]
@@ -194,7 +196,7 @@ public class PlayerManager : NetworkBehaviour
         Cursor.visible = false;
 
         Time.timeScale = 1f;
-        InputManager.pausedForChat = false;
+        GameManager.ActivePlayer.GetComponent<InputManager>().pausedForChat = false;
 
         GameManager.VoteOut();
         GameManager.Respawn();

@@ -169,6 +169,7 @@ public class JobTests
         Assert.Contains("player player: tag Player, layer 0, at (-3.00, 1.00, 0.00), local", s[20]);
         Assert.Contains("text UI/CrewmatesWin/Status: Success", s[20]);
         Assert.Contains("text UI/CrewmatesWin/Crewmates: All Crewmates:\\n, player", s[20]);
+        Assert.DoesNotContain("ImpostorsWin", s[20]);
     }
 
     [Fact]
