@@ -24,6 +24,13 @@ public class ShowGame : NetworkBehaviour
 
     void Start()
     {
+        // Only the local player's copy looks up and hides the scene maps, once, and sends the
+        // sabotage command.
+        if (!isLocalPlayer)
+        {
+            return;
+        }
+
         commeneced = false;
         // This is the player's own marker, a child found with Transform.Find.
         minimapPlayer = gameObject.transform.Find(minimapName).gameObject;
@@ -38,7 +45,7 @@ public class ShowGame : NetworkBehaviour
         sabotageMap.SetActive(false);
 
         Button doorsCafeteriaButton = sabotageMap.transform.Find("Canvas").Find("RawImage").Find("DoorsCafeteria").GetComponent<Button>();
-        // The cafeteria doors button sends the sabotage command through this player's
+        // The cafeteria doors button sends the sabotage command through the local player's
         // PlayerManager.
         doorsCafeteriaButton.onClick.AddListener(GetComponent<PlayerManager>().CmdSabotageDoorsCafeteria);
     }
