@@ -111,7 +111,7 @@ public class GameManager : NetworkBehaviour
     public static int tasks = 3;
     public Task[] AllTasks;
 
-    private static Dictionary<string, string> allTasks = new Dictionary<string, string>();
+    private Dictionary<string, string> allTasks = new Dictionary<string, string>();
 
     /// <summary>
     /// Called on Player to add itself to list of all players when spawned.
@@ -224,7 +224,7 @@ public class GameManager : NetworkBehaviour
         {
             return;
         }
-        if (MasterPlayer == null || Players.Equals(MasterPlayer) == false)
+        if (MasterPlayer == null || Players.Contains(MasterPlayer) == false)
         {
             MasterPlayer = Players[0];
             MasterPlayer.GetComponent<PlayerController>().MasterPlayer = true;
