@@ -57,9 +57,10 @@ public class Shredder : MonoBehaviour, ITasksInterface
             animator.SetFloat("Blend", Mathf.Clamp(animator.GetFloat("Blend") - 0.05f, 0f, 1f));
         }
 
-        // Once the count is reached the task finishes, once; with booksToSchredder at 0 it fires
-        // on the first frame.
-        if(shredderedBooks >= booksToSchredder & Finished == false)
+        // Once the count is reached while the task runs, it finishes, once; books shredded before
+        // the start count when it starts. With booksToSchredder at 0 it fires on the first frame it
+        // runs.
+        if(shredderedBooks >= booksToSchredder & Finished == false & Active == true)
         {
             FinishTask();
         }

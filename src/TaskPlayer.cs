@@ -47,8 +47,8 @@ public class TaskPlayer : MonoBehaviour
     }
     void Update()
     {
-        // No distance limit here; TaskDistance is set but not used for the raycast.
-        if (Physics.Raycast(camera.transform.position, camera.transform.forward, out hitObject))
+        // Only what lies within TaskDistance can be selected.
+        if (Physics.Raycast(camera.transform.position, camera.transform.forward, out hitObject, TaskDistance))
         {
             SelectedObject = hitObject.transform.gameObject;
         }
