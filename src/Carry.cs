@@ -44,14 +44,14 @@ public class Carry : MonoBehaviour
             return;
         }
 
-        Vector3 cameraCegner = camera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width/2, Screen.height/2, camera.GetComponent<Camera>().nearClipPlane + 1.5f));
+        Vector3 cameraCenter = camera.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width/2, Screen.height/2, camera.GetComponent<Camera>().nearClipPlane + 1.5f));
 
         Rigidbody rb = grabbedObject.GetComponent<Rigidbody>();
         Vector3 objectOrigin = grabbedObject.transform.position;
         // Velocity is proportional to distance: 0.5 units away gives 150 times deltaTime, about
         // 2.5 units a second at 60 fps.
-        Vector3 directionVector = (cameraCegner - objectOrigin) * 300;
-        float range = Vector3.Distance(cameraCegner, objectOrigin);
+        Vector3 directionVector = (cameraCenter - objectOrigin) * 300;
+        float range = Vector3.Distance(cameraCenter, objectOrigin);
 
         // Beyond 7 units the object is stopped but stays grabbed.
         if (range > 7f)
