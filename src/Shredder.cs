@@ -10,7 +10,7 @@ public class Shredder : MonoBehaviour, ITasksInterface
 
     public TaskPlayer player;
 
-    int shredderedBooks = 0;
+    int shreddedBooks = 0;
 
     public int booksToSchredder;
 
@@ -40,7 +40,7 @@ public class Shredder : MonoBehaviour, ITasksInterface
     void OnTriggerExit(Collider collision)
     {
         // A book counts when it leaves the trigger, and is then destroyed.
-        shredderedBooks++;
+        shreddedBooks++;
         Destroy(collision.gameObject);
     }
 
@@ -60,7 +60,7 @@ public class Shredder : MonoBehaviour, ITasksInterface
         // Once the count is reached while the task runs, it finishes, once; books shredded before
         // the start count when it starts. With booksToSchredder at 0 it fires on the first frame it
         // runs.
-        if(shredderedBooks >= booksToSchredder & Finished == false & Active == true)
+        if(shreddedBooks >= booksToSchredder & Finished == false & Active == true)
         {
             FinishTask();
         }
