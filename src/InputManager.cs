@@ -135,12 +135,12 @@ public class InputManager : NetworkBehaviour
         // closed.
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            if (!showGame.commeneced && !showGame.commenecedSabotage)
+            if (!showGame.mapOpen && !showGame.sabotageMapOpen)
             {
                 showGame.OpenMap();
                 locallyPaused = true;
             }
-            else if (!showGame.commenecedSabotage)
+            else if (!showGame.sabotageMapOpen)
             {
                 showGame.CloseMap();
                 locallyPaused = false;
@@ -150,7 +150,7 @@ public class InputManager : NetworkBehaviour
         if (Input.GetKeyDown(KeyCode.Tab))
         {
             // If the input was by an impostor
-            if (!showGame.commenecedSabotage && !showGame.commeneced && role.isImpostor)
+            if (!showGame.sabotageMapOpen && !showGame.mapOpen && role.isImpostor)
             {
                 showGame.OpenSabotageMap();
                 locallyPaused = true;
@@ -160,7 +160,7 @@ public class InputManager : NetworkBehaviour
                 Cursor.visible = true;
             }
             // If the regular map is not open
-            else if (!showGame.commeneced)
+            else if (!showGame.mapOpen)
             {
                 showGame.CloseSabotageMap();
                 locallyPaused = false;

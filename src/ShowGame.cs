@@ -18,8 +18,8 @@ public class ShowGame : NetworkBehaviour
     GameObject sabotageMapPlayer;
     GameObject sabotageMap;
 
-    public bool commeneced { get; private set; }
-    public bool commenecedSabotage { get; private set; }
+    public bool mapOpen { get; private set; }
+    public bool sabotageMapOpen { get; private set; }
 
 
     void Start()
@@ -31,7 +31,7 @@ public class ShowGame : NetworkBehaviour
             return;
         }
 
-        commeneced = false;
+        mapOpen = false;
         // This is the player's own marker, a child found with Transform.Find.
         minimapPlayer = gameObject.transform.Find(minimapName).gameObject;
         // The scene maps are found before being hidden, because GameObject.Find cannot find them
@@ -40,7 +40,7 @@ public class ShowGame : NetworkBehaviour
         minimap.SetActive(false);
         minimapPlayer.SetActive(false);
 
-        commenecedSabotage = false;
+        sabotageMapOpen = false;
         sabotageMap = GameObject.Find(sabotageMapName);
         sabotageMap.SetActive(false);
 
@@ -64,7 +64,7 @@ public class ShowGame : NetworkBehaviour
             return;
         }
 
-        commeneced = true;
+        mapOpen = true;
         minimap.SetActive(true);
         minimapPlayer.SetActive(true);
     }
@@ -81,7 +81,7 @@ public class ShowGame : NetworkBehaviour
         {
             return;
         }
-        commeneced = false;
+        mapOpen = false;
         minimap.SetActive(false);
         minimapPlayer.SetActive(false);
     }
@@ -99,7 +99,7 @@ public class ShowGame : NetworkBehaviour
             return;
         }
 
-        commenecedSabotage = true;
+        sabotageMapOpen = true;
         sabotageMap.SetActive(true);
         // Both maps share the player's marker, so closing either map hides it.
         minimapPlayer.SetActive(true);
@@ -118,7 +118,7 @@ public class ShowGame : NetworkBehaviour
             return;
         }
 
-        commenecedSabotage = false;
+        sabotageMapOpen = false;
         sabotageMap.SetActive(false);
         minimapPlayer.SetActive(false);
     }
