@@ -25,7 +25,7 @@ public class Role : NetworkBehaviour
     [SerializeField]
     Canvas crewmateUI;
 
-    [HeaderAttribute("GameObject Names")]
+    [Header("GameObject Names")]
     [SerializeField]
     string serverManagerName = "ServerManager";
     [SerializeField]
@@ -181,7 +181,7 @@ public class Role : NetworkBehaviour
         // The cooldown starts before the server is asked to create the body.
         StartCoroutine(KillCooldown());
 
-        Vector3 rotation = new Vector3(selectedObject.transform.rotation.eulerAngles.x - -26, selectedObject.transform.rotation.eulerAngles.y +3, selectedObject.transform.rotation.eulerAngles.z + 90);
+        Vector3 rotation = new Vector3(selectedObject.transform.rotation.eulerAngles.x + 26, selectedObject.transform.rotation.eulerAngles.y +3, selectedObject.transform.rotation.eulerAngles.z + 90);
 
         // The body keeps the target's x and z but sits 0.9 units lower.
         Vector3 position = new Vector3(selectedObject.transform.position.x, selectedObject.transform.position.y - 0.9f, selectedObject.transform.position.z);
