@@ -43,7 +43,7 @@ public class InputManager : NetworkBehaviour
         showGame = gameObject.GetComponent<ShowGame>();
         // The chat field is found by a fixed path under UI/Meeting/Canvas/_Chat; renaming any
         // object on that path breaks Start.
-        chatInput = GameObject.Find("UI").transform.Find("Meeting").transform.Find("Canvas").transform.Find("_Chat").transform.Find("ChatInput").GetComponent<TMP_InputField>(); ;
+        chatInput = GameObject.Find("UI").transform.Find("Meeting").transform.Find("Canvas").transform.Find("_Chat").transform.Find("ChatInput").GetComponent<TMP_InputField>();
 
         mouseLook = gameObject.transform.Find("Camera").GetComponent<MouseLook>();
 
