@@ -57,8 +57,7 @@ public class PlayerController : NetworkBehaviour
 
         playerSetup = GetComponent<PlayerSetup>();
         // Subtracts otherNetIDs from the Mirror netId to get a local number; with netId 7 and
-        // otherNetIDs 4, NetID is 4 (7 − 4 = 3 would be wrong: it is 3). PlayerSetup gets that
-        // value.
+        // otherNetIDs 4, NetID is 3. PlayerSetup gets that value.
         NetID = System.Convert.ToInt32(GetComponent<NetworkIdentity>().netId) - otherNetIDs;
         playerSetup.netIDSetup = NetID;
 
