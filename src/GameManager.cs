@@ -178,7 +178,6 @@ public class GameManager : NetworkBehaviour
         {
             ServerManager = GameObject.Find(serverManagerName).GetComponent<ServerManager>();
         }
-        playerManager.materials = new Material[materials.Length];
         playerManager.materials = materials;
         // Transform.Find returns null for a missing child, so any misnamed object in this path
         // throws here.
@@ -361,7 +360,7 @@ public class GameManager : NetworkBehaviour
         }
         // The bar's total is the number of distinct tasks chosen.
         progressBar.totalTasks = tasksTemp.Length;
-        UpdateTasks(tasksTemp.ToArray());
+        UpdateTasks(tasksTemp);
     }
 
     [ClientRpc] //Called on all players so they can have same task
