@@ -199,16 +199,16 @@ public class GameManager : NetworkBehaviour
 
     public Task GetTask(string _name)
     {
-        Task _tasksTemp = null;
+        Task _task = null;
         // Returns the last matching active task, or null when none matches.
         foreach (var t in activeTasks)
         {
             if (t.TaskName == _name)
             {
-                _tasksTemp = t;
+                _task = t;
             }
         }
-        return _tasksTemp;
+        return _task;
     }
 
     private void Update()
@@ -330,33 +330,33 @@ public class GameManager : NetworkBehaviour
             tasks = AllTasks.Length;
         }
         
-        int[] _tasksTemp = new int[tasks];
+        int[] _taskIndexes = new int[tasks];
         for (int i = 0; i < tasks; i++)
         {
             // Random picks may repeat; the loop below moves repeats to other indexes.
-            _tasksTemp[i] = Random.Range(0, AllTasks.Length);
+            _taskIndexes[i] = Random.Range(0, AllTasks.Length);
         }
 
-        for (int i = 0; i < _tasksTemp.Length; i++)
+        for (int i = 0; i < _taskIndexes.Length; i++)
         {
-            while (_tasksTemp.Count(y => y == _tasksTemp[i]) > 1)
+            while (_taskIndexes.Count(y => y == _taskIndexes[i]) > 1)
             {
-                if (_tasksTemp[i] == tasks)
+                if (_taskIndexes[i] == tasks)
                 {
-                    _tasksTemp[i] = 0;
+                    _taskIndexes[i] = 0;
                 }
                 else
                 {
-                    _tasksTemp[i]++;
+                    _taskIndexes[i]++;
                 }
             }
         }
 
-        Task[] tasksTemp = new Task[_tasksTemp.Length];
+        Task[] tasksTemp = new Task[_taskIndexes.Length];
 
-        for (int i = 0; i < _tasksTemp.Length; i++)
+        for (int i = 0; i < _taskIndexes.Length; i++)
         {
-            tasksTemp[i] = AllTasks[_tasksTemp[i]];
+            tasksTemp[i] = AllTasks[_taskIndexes[i]];
         }
         // The bar's total is the number of distinct tasks chosen.
         progressBar.totalTasks = tasksTemp.Length;
