@@ -53,8 +53,8 @@ public class PlayerManager : NetworkBehaviour
         Transform PlayerUI = GameObject.Find("UI").transform;
 
         meetingScreen = PlayerUI.transform.Find("Meeting").gameObject;
-        Transform MeetingScreen = meetingScreen.transform.Find("Canvas");
-        chatContentPanel = MeetingScreen.transform.Find("_Chat").transform.Find("Scroll View").transform.Find("Viewport").transform.Find("Content").gameObject;
+        Transform meetingCanvas = meetingScreen.transform.Find("Canvas");
+        chatContentPanel = meetingCanvas.transform.Find("_Chat").transform.Find("Scroll View").transform.Find("Viewport").transform.Find("Content").gameObject;
         
         meeting = meetingScreen.GetComponent<Meeting>();
 
