@@ -178,7 +178,7 @@ namespace Mirror {
         // Read<SpawnMessage> (static method)
         public static SpawnMessage _Read_SpawnMessage(NetworkReader reader)
         {
-            // The eleven values are read strictly in the order _Write_SpawnMessage emits them. The
+            // The nine values are read strictly in the order _Write_SpawnMessage emits them. The
             // payload must stay last because it is length-prefixed and holds the variable part.
             return new SpawnMessage
             {
