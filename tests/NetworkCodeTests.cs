@@ -13,7 +13,7 @@ public class NetworkCodeTests
         return Reader<T>.read(new NetworkReader(writer.ToArray()));
     }
 
-    // Job 20: every slot filled by InitReadWriters reads back what it wrote.
+    // Every slot filled by InitReadWriters reads back what it wrote.
     [Fact]
     public void MessagesTasksAndArraysComeBack()
     {
